@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class looat : MonoBehaviour {
+
+	public Transform target;
+
+	// Sent by LevelManager once the level is spawned.
+	void DelayedStart (Transform t) {
+		ChangeTarget(t);
+	}
+
+	public void ChangeTarget (Transform t) {
+		target = t;
+	}
+
+	void Update () {
+		transform.LookAt(target);
+	}
+}
