@@ -128,9 +128,9 @@ public class LevelSelectionManager : MonoBehaviour
 			glg.constraint = GridLayoutGroup.Constraint.FixedColumnCount;
 			glg.constraintCount = NbColumnForGridVertical;
 			width = (cellWidth + spaceBetween.x) * NbColumnForGridVertical;
-			// Integer division drops a partial last row. For example, 10 items in 3 columns give 3
-			// rows of height.
-			height = (itemCount / NbColumnForGridVertical) * (cellHeight + spaceBetween.y);
+			// Rows are rounded up so a partial last row counts. For example, 10 items in 3 columns
+			// give 4 rows of height.
+			height = ((itemCount + NbColumnForGridVertical - 1) / NbColumnForGridVertical) * (cellHeight + spaceBetween.y);
 			rt.offsetMin = new Vector2(-width, -height / 2);
 			rt.offsetMax = new Vector2(0, height / 2);
 		}
@@ -142,9 +142,8 @@ public class LevelSelectionManager : MonoBehaviour
 			glg.constraint = GridLayoutGroup.Constraint.FixedRowCount;
 			glg.constraintCount = NbRowForGridHorizontal;
 			glg.childAlignment = TextAnchor.MiddleCenter;
-			// Padding is counted once per column here. As above, a partial last column is dropped
-			// by integer division.
-			width = (cellWidth + spaceBetween.x + glg.padding.left + glg.padding.right) * (itemCount / NbRowForGridHorizontal);
+			// Padding is counted once. As above, a partial last column is rounded up.
+			width = (cellWidth + spaceBetween.x) * ((itemCount + NbRowForGridHorizontal - 1) / NbRowForGridHorizontal) + glg.padding.left + glg.padding.right;
 			height = NbRowForGridHorizontal * (cellHeight + spaceBetween.y);
 			rt.offsetMin = new Vector2(-width, -height / 2);
 			rt.offsetMax = new Vector2(0, height / 2);
@@ -217,12 +216,8 @@ public class LevelSelectionManager : MonoBehaviour
 			}
 			
 			
-			// The last created item is never parented or tracked, so it is not shown in the list.
-			if (i != itemCount - 1)
-			{
-				newItem.transform.SetParent(gameObject.transform, false);
-				itemsList.Add(newItem);
-			}
+			newItem.transform.SetParent(gameObject.transform, false);
+			itemsList.Add(newItem);
 		}
 	}
 
