@@ -32,7 +32,7 @@ public static class Scenes {
 		Resources.Add("lockImage", new Texture2D(64, 64));
 	}
 
-	// Four checkpoints, the garage with its door and cut-scene camera, two police cars and a cop trigger.
+	// Four checkpoints, the garage with its door and cut-scene camera, two police cars and their cop triggers.
 	static GameObject Level() {
 		GameObject level = Make("level_9");
 		Transform spots = Make("Spots", level.transform).transform;
