@@ -58,6 +58,7 @@ Say("Bike in the garage at checkpoint 0: ignored, cut camera on " + bikeGarage.C
 Transform player = GameObject.Find("Player").transform;
 AdPointToLine route = GameObject.Find("Route").GetComponent<AdPointToLine>();
 IaWatcher watcher = GameObject.Find("IaWatcher").GetComponent<IaWatcher>();
+List<GameObject> traffic = GameObject.Find("Traffic").GetComponent<DesactivateFAR>().AiCars;
 PoliceIA police1 = GameObject.Find("CopTrigger1").GetComponent<LaunchCOP>().CopScript;
 var zones = new List<GameObject>(game.CheckPointList) { garage, GameObject.Find("CopTrigger1") };
 string state = "";
@@ -67,7 +68,7 @@ while (!bikeGarage.CutCam.gameObject.activeSelf) {
 	player.position = Vector3.MoveTowards(player.position, new Vector3(to.x, 0, to.z), 25 * 0.02f);
 	Engine.Step(0.02f);
 	string now = "J5 police on [" + string.Join(", ", GameObject.FindGameObjectsWithTag("PoliceCAR").Select(c => c.name + (c.GetComponent<PoliceIA>().pursuitmode ? " chasing" : "")))
-		+ "], count " + watcher.CurrentCarInChase + " | J8 traffic on [" + Names(GameObject.Find("Traffic").GetComponent<DesactivateFAR>().AiCars) + "]";
+		+ "], count " + watcher.CurrentCarInChase + " | J8 traffic on [" + Names(traffic) + "]";
 	if (now != state) Say("t=" + Time.time.ToString("0.00") + " bike at " + bike.transform.position + " " + (state = now));
 	foreach (GameObject zone in zones.ToArray()) {
 		if (!zone.activeInHierarchy || Vector3.Distance(zone.transform.position, bike.transform.position) > 3) continue;
