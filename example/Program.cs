@@ -34,7 +34,7 @@ Say("J9 clicked level 2: CurrentLevel " + GameManager.instance.CurrentLevel + ",
 LevelManager game = Scenes.Game();
 Engine.Step(0.02f);
 GameObject bike = GameObject.Find("PlayerBIKE");
-looat arrow = GameObject.Find("arrow").GetComponent<looat>();
+LookAt arrow = GameObject.Find("arrow").GetComponent<LookAt>();
 Say("J1 games played " + GameManager.instance.NbGamePlayed + ", level 2 has no prefab: spawned " + GameObject.Find("CurrentLevel9").name + ", Spots at y " + game.CLevel.transform.position.y
 	+ ", " + LevelManager.TotalCp + " checkpoints, on [" + Names(game.CheckPointList) + "], arrow on " + arrow.target.gameObject.name + ", bike released " + !bike.GetComponent<Rigidbody>().isKinematic);
 AdmobManager admob = AdmobManager.instance;

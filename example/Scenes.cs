@@ -115,7 +115,7 @@ public static class Scenes {
 		watcher.AddComponent<IaWatcher>().MinDist = 60;
 		watcher.GetComponent<IaWatcher>().MaxPursuitCARS = 1;
 		watcher.AddComponent<DebugDRAW>().radius = 60;
-		Make("arrow").AddComponent<looat>();
+		Make("arrow").AddComponent<LookAt>();
 		GameObject route = Make("Route");
 		route.AddComponent<LineRenderer>().positionCount = 4;
 		route.AddComponent<AdPointToLine>();

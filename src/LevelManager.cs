@@ -13,7 +13,7 @@ public class LevelManager : MonoBehaviour
     public GameObject CLevel;
     public static int Ccp;
     public static int TotalCp = 0;
-    public looat lookatscript;
+    public LookAt lookatscript;
     public bool debugMode;
     public int CurrentLevel = 0;
 
@@ -59,7 +59,7 @@ public class LevelManager : MonoBehaviour
                 CheckPointList.Add(childn);
             }
         }
-        lookatscript = GameObject.Find("arrow").GetComponent<looat>();
+        lookatscript = GameObject.Find("arrow").GetComponent<LookAt>();
         GameObject.Find("PlayerBIKE").SendMessage("DelayedStart");
 
     }

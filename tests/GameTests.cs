@@ -43,7 +43,7 @@ public class GameTests {
 	[Fact]
 	public void CheckpointsTurnTheArrowToTheNextAndFromTheLastButOneToTheGarage() {
 		Play();
-		looat arrow = GameObject.Find("arrow").GetComponent<looat>();
+		LookAt arrow = GameObject.Find("arrow").GetComponent<LookAt>();
 		Scenes.Enter(game.CheckPointList[0], bike);
 		Assert.Equal(new[] { false, true, false, false }, game.CheckPointList.Select(c => c.activeSelf));
 		Assert.Same(game.CheckPointList[1].transform, arrow.target);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class looat : MonoBehaviour {
+public class LookAt : MonoBehaviour {
 
 	public Transform target;
 
