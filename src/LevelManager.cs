@@ -34,8 +34,8 @@ public class LevelManager : MonoBehaviour
 		// When no prefab exists for the requested level, level 9 is loaded instead.
 		if (Resources.Load ("levels/level_" + CurrentLevel)==null)
 			CurrentLevel = 9;
-		CLevel = (GameObject)Instantiate (Resources.Load ("levels/level_" + CurrentLevel)) as GameObject;
-        CLevel.name = "CurrentLevel" + CurrentLevel; ;
+		CLevel = (GameObject)Instantiate (Resources.Load ("levels/level_" + CurrentLevel));
+        CLevel.name = "CurrentLevel" + CurrentLevel;
        
         // The IA watcher and arrow are started only after the level is instantiated, because they
         // look up objects inside it.

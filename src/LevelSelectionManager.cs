@@ -162,7 +162,7 @@ public class LevelSelectionManager : MonoBehaviour
 		{
 			// Levels are numbered from 1 while the unlock and star arrays use the 0-based index i.
 			int levelId = i+1;
-			GameObject newItem = (GameObject)Instantiate(itemPrefab) as GameObject;
+			GameObject newItem = (GameObject)Instantiate(itemPrefab);
 			newItem.name = "level" + i;
 			Transform trans = newItem.transform;
 			
