@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
@@ -79,9 +78,7 @@ public class LevelSelectionManager : MonoBehaviour
 		itemCount = GameManager.instance.NbLevel;
 		
 		glg = gameObject.GetComponent<GridLayoutGroup>();
-		Transform parent = transform.parent;
-		ScrollRect scrollRect = parent.GetComponent<ScrollRect>();
-		RectTransform cellRT = itemPrefab.GetComponent<RectTransform>();
+		ScrollRect scrollRect = transform.parent.GetComponent<ScrollRect>();
 		RectTransform rt = gameObject.GetComponent<RectTransform>();
 		
 		float cellWidth = CellSize.x;
@@ -157,7 +154,6 @@ public class LevelSelectionManager : MonoBehaviour
 	void CreateItems()
 	{
 		List<Transform> starsListContainer = new List<Transform>();
-		List<Transform> starsList = new List<Transform>();
 		for (int i = 0; i < itemCount; i++)
 		{
 			// Levels are numbered from 1 while the unlock and star arrays use the 0-based index i.
@@ -174,8 +170,7 @@ public class LevelSelectionManager : MonoBehaviour
 			// the shared i.
 			button.onClick.AddListener(()=>{ LaunchLevel(levelId);});
 			
-			StringBuilder sb = new StringBuilder("lockImage");
-			Texture2D tex = Resources.Load(sb.ToString()) as Texture2D;
+			Texture2D tex = Resources.Load("lockImage") as Texture2D;
 			if (tex!=null)
 				lockButtonImage = Sprite.Create(tex, new Rect(0,0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 			
