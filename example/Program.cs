@@ -11,44 +11,44 @@ Scenes.Menu();
 Engine.Step(0.02f);
 CanvasRenderer logo = GameObject.Find("Logo").GetComponent<Image>().canvasRenderer;
 Scenes.Run(0.5f);
-Say("J13 logo alpha " + logo.GetAlpha().ToString("0.00") + " at 0.5 s");
+Say("Logo alpha " + logo.GetAlpha().ToString("0.00") + " at 0.5 s");
 Scenes.Run(0.52f);
-Say("J13 logo destroyed after 1 s: " + (logo == null));
+Say("Logo destroyed after 1 s: " + (logo == null));
 GameObject.Find("ManagerB").SendMessage("StartGame");
-Say("J15 StartGame loaded " + Application.loadedLevelName);
+Say("StartGame loaded " + Application.loadedLevelName);
 
 LevelSelectionManager list = Scenes.ChooseLevel(LevelSelectionManager.e_diposition.HORIZONTAL);
 Engine.Step(0.02f);
 list.InitLevelSelection();
 RectTransform content = list.GetComponent<RectTransform>();
-Say("J9 " + list.transform.childCount + " buttons, content x " + content.offsetMin.x + " to " + content.offsetMax.x + ": " + string.Join(", ", list.GetComponentsInChildren<Button>().Select(b => "'"
+Say(list.transform.childCount + " buttons, content x " + content.offsetMin.x + " to " + content.offsetMax.x + ": " + string.Join(", ", list.GetComponentsInChildren<Button>().Select(b => "'"
 	+ b.transform.FindChild("LevelTitle").GetComponent<Text>().text + "' " + (b.interactable ? "open" : "locked") + string.Concat(Enumerable.Range(0, 4).Where(s => b.transform.FindChild("star" + s).gameObject.activeSelf).Select(s => " star" + s)))));
 list.SetPressingNextLevel(true);
 int frames = 0;
 for (; list.ScrollBarHorizontalComponent.value < 1; frames++) Engine.Step(0.02f);
 Scenes.Run(0.1f);
-Say("J9 next held: scrollbar at 1 after " + frames + " frames, " + list.ScrollBarHorizontalComponent.value + " five frames later");
+Say("Next held: scrollbar at 1 after " + frames + " frames, " + list.ScrollBarHorizontalComponent.value + " five frames later");
 list.transform.GetChild(1).GetComponent<Button>().onClick.Invoke();
-Say("J9 clicked level 2: CurrentLevel " + GameManager.instance.CurrentLevel + ", state " + GameManager.instance.GameState + ", loaded " + Application.loadedLevelName);
+Say("Clicked level 2: CurrentLevel " + GameManager.instance.CurrentLevel + ", state " + GameManager.instance.GameState + ", loaded " + Application.loadedLevelName);
 
 LevelManager game = Scenes.Game();
 Engine.Step(0.02f);
 GameObject bike = GameObject.Find("PlayerBIKE");
 LookAt arrow = GameObject.Find("arrow").GetComponent<LookAt>();
-Say("J1 games played " + GameManager.instance.NbGamePlayed + ", level 2 has no prefab: spawned " + GameObject.Find("CurrentLevel9").name + ", Spots at y " + game.CLevel.transform.position.y
+Say("Games played " + GameManager.instance.NbGamePlayed + ", level 2 has no prefab: spawned " + GameObject.Find("CurrentLevel9").name + ", Spots at y " + game.CLevel.transform.position.y
 	+ ", " + LevelManager.TotalCp + " checkpoints, on [" + Names(game.CheckPointList) + "], arrow on " + arrow.target.gameObject.name + ", bike released " + !bike.GetComponent<Rigidbody>().isKinematic);
 AdmobManager admob = AdmobManager.instance;
 AndroidAdMobController ads = SA_Singleton<AndroidAdMobController>.instance;
-Say("J10 " + admob.gameObject.name + " asked for an ad before init: inited " + ads.IsInited + ", loaded " + admob.AdLoaded);
+Say(admob.gameObject.name + " asked for an ad before init: inited " + ads.IsInited + ", loaded " + admob.AdLoaded);
 Engine.Step(0.02f);
 int shown = 0;
 ads.OnInterstitialOpened += () => shown++;
 admob.ShowInterstitial();
-Say("J10 show before a load: shown " + shown);
+Say("Ad show before a load: shown " + shown);
 admob.LoadInterstitial();
-Say("J10 load: loaded " + admob.AdLoaded);
+Say("Ad load: loaded " + admob.AdLoaded);
 admob.ShowInterstitial();
-Say("J10 show: shown " + shown + ", loaded " + admob.AdLoaded);
+Say("Ad show: shown " + shown + ", loaded " + admob.AdLoaded);
 
 GameObject garage = GameObject.Find("GARAGE(Clone)");
 BikeGarage bikeGarage = garage.GetComponent<BikeGarage>();
@@ -67,37 +67,37 @@ while (!bikeGarage.CutCam.gameObject.activeSelf) {
 	bike.transform.LookAt(arrow.target);
 	player.position = Vector3.MoveTowards(player.position, new Vector3(to.x, 0, to.z), 25 * 0.02f);
 	Engine.Step(0.02f);
-	string now = "J5 police on [" + string.Join(", ", GameObject.FindGameObjectsWithTag("PoliceCAR").Select(c => c.name + (c.GetComponent<PoliceIA>().pursuitmode ? " chasing" : "")))
-		+ "], count " + watcher.CurrentCarInChase + " | J8 traffic on [" + Names(traffic) + "]";
+	string now = "police on [" + string.Join(", ", GameObject.FindGameObjectsWithTag("PoliceCAR").Select(c => c.name + (c.GetComponent<PoliceIA>().pursuitmode ? " chasing" : "")))
+		+ "], count " + watcher.CurrentCarInChase + " | traffic on [" + Names(traffic) + "]";
 	if (now != state) Say("t=" + Time.time.ToString("0.00") + " bike at " + bike.transform.position + " " + (state = now));
 	foreach (GameObject zone in zones.ToArray()) {
 		if (!zone.activeInHierarchy || Vector3.Distance(zone.transform.position, bike.transform.position) > 3) continue;
 		zones.Remove(zone);
 		bool chasing = police1.pursuitmode;
 		Scenes.Enter(zone, bike);
-		if (zone.name == "CopTrigger1") Say("J6 bike in " + zone.name + ": Police1 chasing " + chasing + " -> " + police1.pursuitmode);
+		if (zone.name == "CopTrigger1") Say("Bike in " + zone.name + ": Police1 chasing " + chasing + " -> " + police1.pursuitmode);
 		if (zone.name.StartsWith("Spot")) {
 			route.AddPoint(zone.transform);
 			Transform map = GameObject.Find("MiniMap").transform;
-			Say("J2 passed " + zone.name + ": on [" + Names(game.CheckPointList) + "], arrow on " + arrow.target.gameObject.name + " | J11 route point " + (route.cp - 1) + " at " + route.line.GetPosition(route.cp - 1)
-				+ " | J12 minimap at " + map.position + " yaw " + map.eulerAngles.y.ToString("0.0") + ", bike yaw " + bike.transform.eulerAngles.y.ToString("0.0"));
+			Say("Passed " + zone.name + ": on [" + Names(game.CheckPointList) + "], arrow on " + arrow.target.gameObject.name + " | route point " + (route.cp - 1) + " at " + route.line.GetPosition(route.cp - 1)
+				+ " | minimap at " + map.position + " yaw " + map.eulerAngles.y.ToString("0.0") + ", bike yaw " + bike.transform.eulerAngles.y.ToString("0.0"));
 		}
 	}
 }
 Transform door = bikeGarage.GarageDoor.transform;
-Say("J4 garage on the final checkpoint: " + string.Join(", ", bikeGarage.polices.Select(p => p.gameObject.name + " chasing " + p.pursuitmode)) + ", cut camera on " + bikeGarage.CutCam.gameObject.activeSelf
+Say("Garage on the final checkpoint: " + string.Join(", ", bikeGarage.polices.Select(p => p.gameObject.name + " chasing " + p.pursuitmode)) + ", cut camera on " + bikeGarage.CutCam.gameObject.activeSelf
 	+ ", game camera on " + bikeGarage.GameCamera.gameObject.activeSelf + ", rear view on " + bikeGarage.RearViewCam.enabled + ", Player drag " + player.GetComponent<Rigidbody>().drag + ", door at " + door.position);
-Say("J3 game over: minimap on " + game.MiniMapCam.enabled + ", rear camera on " + game.RearCam.enabled + ", controls on " + game.Ctlr.enabled
+Say("Game over: minimap on " + game.MiniMapCam.enabled + ", rear camera on " + game.RearCam.enabled + ", controls on " + game.Ctlr.enabled
 	+ ", buttons interactable " + string.Join(", ", game.Ctlr.GetComponentsInChildren<Button>().Select(b => b.interactable)) + ", time scale " + Time.timeScale);
 Scenes.Run(0.5f);
-Say("J4 door at " + door.position + " 0.5 s later");
+Say("Door at " + door.position + " 0.5 s later");
 Scenes.Run(0.5f);
-Say("J4 door at " + door.position + " 1 s later");
+Say("Door at " + door.position + " 1 s later");
 
 while (Vector3.Distance(police1.transform.position, garage.transform.position) > 3) Engine.Step(0.02f);
 Scenes.Enter(police1.gameObject, garage);
-Say("J7 Police1 entered the garage: max speed " + police1.maxSpeed);
-Console.Write("J14 IaWatcher selected: ");
+Say("Police1 entered the garage: max speed " + police1.maxSpeed);
+Console.Write("IaWatcher selected: ");
 watcher.gameObject.SendMessage("OnDrawGizmosSelected");
 
 static void Say(string line) { Console.WriteLine(line); }
